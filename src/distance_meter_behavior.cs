@@ -19,7 +19,7 @@ public class distance_meter_behavior : MonoBehaviour {
 		set {
 			gameObject.SetActiveRecursively(value);
 			// Outside normal mode only the numeric distance is shown.
-			if (value && globals.game_mode != gamemode_enum.normal) {
+			if (value && globals.game_mode != game_mode_enum.normal) {
 				meter.gameObject.active = false;
 				moon_icon.gameObject.active = false;
 				earth_icon.gameObject.active = false;
@@ -39,7 +39,7 @@ public class distance_meter_behavior : MonoBehaviour {
 		distance_text.text = globals.main_game.distance.ToString("#,###,##0");
 		
 		// update icon meter
-		if (globals.game_mode == gamemode_enum.normal) {
+		if (globals.game_mode == game_mode_enum.normal) {
 			float x;
 			// Moon marker position is the share of distance to the home planet's height along the
 			// meter.
@@ -47,7 +47,7 @@ public class distance_meter_behavior : MonoBehaviour {
 			moon_icon.transform.localPosition = new Vector3(0.0f, x, 0.0f);
 			
 			// update crab?
-			if (globals.main_game.crab.started && globals.game_mode == gamemode_enum.normal) {
+			if (globals.main_game.crab.started && globals.game_mode == game_mode_enum.normal) {
 				// The first frame the crab starts plays the ready effect and sound once.
 				if (!crab_icon.gameObject.active) {
 					crab_start_vfx.Play();

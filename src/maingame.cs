@@ -117,6 +117,7 @@ public class maingame : MonoBehaviour
 		}
 
 		globals.main_game = this;
+		data_tracker = new data_tracking_class ();
 		Time.timeScale = 1;
 		
 		if (globals.game_mode == game_mode_enum.frolic) {
@@ -406,6 +407,7 @@ public class maingame : MonoBehaviour
 		goal_done [g.data] = true;
 		goal_complete_toast_queue.Add (g.data);
 		goals_completed_this_run = true;
+		data_tracker.goalCompleted (globals.goal_description (g.data), globals.goal_data [g.data].reward);
 	}
 
 	void increase_goal_progress (goal_type_enum t, float p)
@@ -2359,6 +2361,8 @@ public class maingame : MonoBehaviour
 					gamestate = gamestate_enum.show_results;
 				}
 				flurry_handler.end_run (star_count, "game_over");
+				data_tracker.runEnd ();
+				data_tracker.writeRunSummary (distance, best_combo_this_run, star_count);
 				break;
 			case gamestate_enum.show_hint:
 				if (results_panel.active) { // check for shop button press
@@ -2458,6 +2462,7 @@ public class maingame : MonoBehaviour
 				// Progress is a fraction of 100 runs. For example, 37 runs reports 0.37.
 				gamecenter_handler.report_achievement ("100_runs", lifetime_runs / 100f);
 				flurry_handler.start_run ();
+				data_tracker.runStart ();
 				reset ();
 				break;
 			case gamestate_enum.opening_comic:

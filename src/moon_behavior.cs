@@ -484,7 +484,7 @@ public class moon_behavior : MonoBehaviour {
 			click_grace -= Time.deltaTime;
 		}
 		
-		if (globals.main_game.gamestate == gamestate_enum.ingame && !frozen && !caught && sneeze_state == sneeze_enum.none) {
+		if (globals.main_game.gamestate == gamestate_enum.play && !frozen && !caught && sneeze_state == sneeze_enum.none) {
 			time_since_last_idle_break = time_since_last_idle_break + Time.deltaTime;
 			if (time_since_last_idle_break > idle_break_frequency) {
 				// Speed sitting at the minimum chooses the bored set instead of the active one.

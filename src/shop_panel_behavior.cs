@@ -182,6 +182,7 @@ public class shop_panel_behavior : MonoBehaviour {
 				((item_enum)n).ToString(),
 				item.current_level
 			);
+			globals.main_game.data_tracker.writeUpgradePurchased(((item_enum)n).ToString(), item.current_level, price);
 
 			//update label in the item button
 			item_button[n].label.text = item.current_level.ToString();

@@ -30,10 +30,11 @@ public class title_ufo_behavior : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if(_button == null && globals.button_highlight != null)
+		if(_button == null)
 		{
 			_button = GetComponent<button_behavior>();
-			globals.button_highlight.current_button = _button;
+			if(globals.button_highlight != null)
+				globals.button_highlight.current_button = _button;
 		}
 		
 		//wait for the title to animate into view
