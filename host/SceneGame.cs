@@ -80,7 +80,8 @@ static class SceneGame
 		B.Sprite(frolic_mama_panel.gameObject, "mama", "frolic mama");
 
 		goal_complete_toast_behavior toast = B.Obj("goal toast", ui).AddComponent<goal_complete_toast_behavior>();
-		B.TweenPos(toast.gameObject, new Vector3(0, 420, 0), new Vector3(0, 200, 0), false, 0.5f);
+		// slides in quickly and lingers; at its end the toast drops back out of sight
+		B.TweenPos(toast.gameObject, new Vector3(0, 420, 0), new Vector3(0, 200, 0), false, 3f).method = UITweener.Method.EaseOut;
 		B.Sprite(toast.gameObject, "toast background", "goal toast");
 		B.Label(toast.gameObject, "goal toast title", "Goal complete!", 0, 30);
 		toast.goal_text = B.Label(toast.gameObject, "goal toast text", "", 0, -10);
@@ -670,9 +671,11 @@ static class SceneGame
 		comic_panel_behavior c = go.AddComponent<comic_panel_behavior>();
 		B.TweenPos(go, new Vector3(0, -700, 0), Vector3.zero, false, 0.5f);
 		c.page = new TweenPosition[pages];
-		for (int i = pages - 1; i >= 0; i--) // the first page on top
+		for (int i = 0; i < pages; i++)
 		{
-			GameObject p = B.Sprite(go, "page " + (i + 1), name + " " + (i + 1)).gameObject;
+			UISprite art = B.Sprite(go, "page " + (i + 1), name + " " + (i + 1));
+			art.depth = 20 - i; // the first page on top
+			GameObject p = art.gameObject;
 			B.Label(p, "caption", name + ", page " + (i + 1) + " of " + pages, 0, -250);
 			c.page[i] = B.TweenPos(p, Vector3.zero, new Vector3(-1200, 0, 0), false, 0.4f);
 		}

@@ -15,6 +15,7 @@ static class ScenePlanetComparison
 		GameObject moon = B.Obj("moon", null, 0, -4);
 		moon.AddComponent<test_moon_behavior>();
 		B.Sprite(moon, "moon face", "moon");
+		B.Label(moon, "moon name", "moon", 0, -1f).transform.localScale = new Vector3(0.4f, 0.4f, 1);
 
 		GameObject holder = B.Obj("planet holder");
 		string[] names = { "basic", "fast", "sun", "gas", "rich", "black_hole" };
@@ -28,6 +29,7 @@ static class ScenePlanetComparison
 			GameObject model = B.Obj("model", planet);
 			model.transform.localScale = new Vector3(sizes[i] * 0.75f, sizes[i] * 0.75f, sizes[i] * 0.75f);
 			B.Sprite(model, "surface", "planet " + names[i]);
+			B.Label(planet, "name", names[i], 0, -sizes[i] / 2 - 0.5f).transform.localScale = new Vector3(0.4f, 0.4f, 1);
 			if (names[i] == "gas")
 			{
 				gas = planet;
