@@ -696,7 +696,7 @@ static class SceneGame
 		c.scroll_time = 20f;
 		c.planet_holder_speed = 1f;
 		c.credits_text = B.Label(c.gameObject, "credits text", string.Join("\n", new string[] {
-			"Moon Sneeze", "", "Game Design", "The Moon Team", "", "Programming", "The Moon Team", "",
+			"Credits", "", "Game Design", "The Moon Team", "", "Programming", "The Moon Team", "",
 			"Art and Animation", "The Moon Team", "", "[credits additional art]", "Our Art Friends", "",
 			"Music and Sound", "The Sound Studio", "", "[credits special thanks]", "Our Families", "Our Testers", "",
 			"[credits also thank]", "Everyone who played along the way", "", "", "[credits end]" }), 0, -400);

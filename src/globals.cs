@@ -26,7 +26,7 @@ public static class globals
 	}
 
 	//// store and version
-	public static string	bundle_id					= "com.studio.moonsneeze";
+	public static string	bundle_id					= "com.example.game";
 	public const string		ANDROID_PLAY_IAP_SUFFIX		= ".play";
 	public const float		VERSION						= 1.0f;
 	public static bool		reset_resets_achievements	= false;

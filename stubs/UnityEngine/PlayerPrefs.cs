@@ -68,11 +68,6 @@ namespace UnityEngine
 			Set(key, 's', value ?? "");
 		}
 
-		public static bool HasKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
 		public static void DeleteAll()
 		{
 			values.Clear();

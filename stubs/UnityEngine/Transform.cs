@@ -69,16 +69,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public Vector3 position
 		{
 			get { return parentT == null ? _localPosition : parentT.TransformPoint(_localPosition); }
