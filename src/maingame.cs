@@ -285,6 +285,7 @@ public class maingame : MonoBehaviour
 		sfx_toggle.isChecked = PlayerPrefs.GetInt ("mute_sfx") > 0;
 		music_toggle.isChecked = PlayerPrefs.GetInt ("mute_music") > 0;
 		update_mutes ();
+		sfx_jukebox.audio.mute = star_sfx_jukebox.audio.mute = moon.sfx_jukebox.audio.mute = sfx_toggle.isChecked;
 	}
 
 	public void save_data ()
