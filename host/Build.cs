@@ -173,6 +173,39 @@ static class B
 		return p;
 	}
 
+	/// <summary>next_button slots: 0 up, 1 right, 2 down, 3 left.</summary>
+	public static void Link(button_behavior b, button_behavior up, button_behavior right, button_behavior down, button_behavior left)
+	{
+		b.next_button = new button_behavior[] { up, right, down, left };
+	}
+
+	/// <summary>Two halves closed at the start of their tweens, open (offscreen) at the end.</summary>
+	public static curtains_behavior Curtains(GameObject parent, string name, bool open_at_start)
+	{
+		GameObject go = Obj(name, parent, 0, 0, -20);
+		curtains_behavior c = go.AddComponent<curtains_behavior>();
+		c.curtain = new TweenPosition[2];
+		for (int i = 0; i < 2; i++)
+		{
+			float side = i == 0 ? -1 : 1;
+			GameObject half = Sprite(go, name + (i == 0 ? " left" : " right"), "curtain").gameObject;
+			c.curtain[i] = TweenPos(half, new Vector3(side * 240, 0, 0), new Vector3(side * 720, 0, 0), open_at_start, 0.6f);
+		}
+		return c;
+	}
+
+	/// <summary>A burst that grows and fades; hidden until reset() shows it where it's needed.</summary>
+	public static explosion_behavior Explosion(GameObject parent, string name, string sprite, float start, float grow, float fade, bool real_time)
+	{
+		explosion_behavior e = Sprite(parent, name, sprite).gameObject.AddComponent<explosion_behavior>();
+		e.starting_scale = start;
+		e.scale_speed = grow;
+		e.fade_speed = fade;
+		e.ignore_timescale = real_time;
+		e.gameObject.SetActiveRecursively(false);
+		return e;
+	}
+
 	public static GameObject Prefab(GameObject go)
 	{
 		Engine.MarkPrefab(go);

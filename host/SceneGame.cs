@@ -29,9 +29,9 @@ static class SceneGame
 		B.Audio(ice.gameObject, "SFX_Moon_Ice_Wall_Loop", 4f);
 		ice.gameObject.SetActiveRecursively(false);
 
-		explosion_behavior sneeze_puff = Explosion(null, "sneeze puff", "sneeze puff", 1f, 3f, 0.4f, false);
-		explosion_behavior comet_explosion = Explosion(null, "comet explosion", "comet explosion", 1.5f, 4f, 0.6f, false);
-		explosion_behavior impact = Explosion(null, "impact", "impact star", 0.8f, 4f, 0.3f, false);
+		explosion_behavior sneeze_puff = B.Explosion(null, "sneeze puff", "sneeze puff", 1f, 3f, 0.4f, false);
+		explosion_behavior comet_explosion = B.Explosion(null, "comet explosion", "comet explosion", 1.5f, 4f, 0.6f, false);
+		explosion_behavior impact = B.Explosion(null, "impact", "impact star", 0.8f, 4f, 0.3f, false);
 		text_explosion_behavior text_explosion = B.Label(null, "impact text").gameObject.AddComponent<text_explosion_behavior>();
 		text_explosion.starting_scale = 0.5f;
 		text_explosion.scale_speed = 1.5f;
@@ -42,7 +42,6 @@ static class SceneGame
 		// the screen
 		GameObject ui = B.Obj("ui root");
 		Camera ui_cam = B.Add<Camera>(ui, "ui camera");
-		ui_cam.orthographic = true;
 		ui_cam.orthographicSize = Screen.height / 2;
 
 		button_behavior press_catcher = B.Button<button_behavior>(ui, "press catcher");
@@ -94,11 +93,11 @@ static class SceneGame
 		pause_panel.shop_button = B.Button<button_behavior>(pause_panel.gameObject, "shop button", "Quit to shop", 300, -100);
 		check_button_behavior music_toggle = B.Check(pause_panel.gameObject, "music toggle", "button description music", 250, -220);
 		check_button_behavior sfx_toggle = B.Check(pause_panel.gameObject, "sfx toggle", "button description sfx", 350, -220);
-		Link(pause_panel.resume_button, null, null, pause_panel.restart_button, null);
-		Link(pause_panel.restart_button, pause_panel.resume_button, null, pause_panel.shop_button, null);
-		Link(pause_panel.shop_button, pause_panel.restart_button, null, music_toggle, null);
-		Link(music_toggle, pause_panel.shop_button, sfx_toggle, null, null);
-		Link(sfx_toggle, pause_panel.shop_button, null, null, music_toggle);
+		B.Link(pause_panel.resume_button, null, null, pause_panel.restart_button, null);
+		B.Link(pause_panel.restart_button, pause_panel.resume_button, null, pause_panel.shop_button, null);
+		B.Link(pause_panel.shop_button, pause_panel.restart_button, null, music_toggle, null);
+		B.Link(music_toggle, pause_panel.shop_button, sfx_toggle, null, null);
+		B.Link(sfx_toggle, pause_panel.shop_button, null, null, music_toggle);
 
 		goals_panel_behavior goals_panel = GoalsPanel(ui);
 
@@ -107,8 +106,8 @@ static class SceneGame
 		confirm_panel.confirm_text.lineWidth = 30;
 		confirm_panel.yes_button = B.Button<button_behavior>(confirm_panel.gameObject, "yes button", "Yes", -120, -60);
 		confirm_panel.no_button = B.Button<button_behavior>(confirm_panel.gameObject, "no button", "No", 120, -60);
-		Link(confirm_panel.yes_button, null, confirm_panel.no_button, null, null);
-		Link(confirm_panel.no_button, null, null, null, confirm_panel.yes_button);
+		B.Link(confirm_panel.yes_button, null, confirm_panel.no_button, null, null);
+		B.Link(confirm_panel.no_button, null, null, null, confirm_panel.yes_button);
 		confirm_panel.gameObject.SetActiveRecursively(false); // nothing hides it before its first question
 
 		continue_panel_behavior continue_panel = B.Obj("continue panel", ui).AddComponent<continue_panel_behavior>();
@@ -117,8 +116,8 @@ static class SceneGame
 		continue_panel.count_label = B.Label(continue_panel.gameObject, "spray count", "x 0", 40, 30);
 		continue_panel.yes_button = B.Button<button_behavior>(continue_panel.gameObject, "continue yes button", "Use spray", -120, -80);
 		continue_panel.no_button = B.Button<button_behavior>(continue_panel.gameObject, "continue no button", "No thanks", 120, -80);
-		Link(continue_panel.yes_button, null, continue_panel.no_button, null, null);
-		Link(continue_panel.no_button, null, null, null, continue_panel.yes_button);
+		B.Link(continue_panel.yes_button, null, continue_panel.no_button, null, null);
+		B.Link(continue_panel.no_button, null, null, null, continue_panel.yes_button);
 
 		comic_panel_behavior opening_comic = Comic(ui, "opening comic", 4, true);
 		comic_panel_behavior crab_comic = Comic(ui, "crab comic", 2, false);
@@ -135,9 +134,9 @@ static class SceneGame
 		B.Label(payment, "payment text", "Processing payment...", 0, -40);
 		shop_panel_behavior shop_panel = ShopPanel(ui, ui_cam, currency);
 
-		explosion_behavior ui_impact = Explosion(ui, "ui impact", "button impact", 60f, 200f, 0.3f, true);
-		curtains_behavior comic_curtains = Curtains(ui, "comic curtains", true);
-		curtains_behavior curtains = Curtains(ui, "curtains", false);
+		explosion_behavior ui_impact = B.Explosion(ui, "ui impact", "button impact", 60f, 200f, 0.3f, true);
+		curtains_behavior comic_curtains = B.Curtains(ui, "comic curtains", true);
+		curtains_behavior curtains = B.Curtains(ui, "curtains", false);
 
 		// prefabs
 		planet_behavior[] planet_prefab = PlanetPrefabs();
@@ -323,17 +322,6 @@ static class SceneGame
 		b.number = B.Label(go, "butterfly number", "1", 0, 0.6f);
 		b.number.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 		return b;
-	}
-
-	static explosion_behavior Explosion(GameObject parent, string name, string sprite, float start, float grow, float fade, bool real_time)
-	{
-		explosion_behavior e = B.Sprite(parent, name, sprite).gameObject.AddComponent<explosion_behavior>();
-		e.starting_scale = start;
-		e.scale_speed = grow;
-		e.fade_speed = fade;
-		e.ignore_timescale = real_time;
-		e.gameObject.SetActiveRecursively(false); // reset() shows it where it's needed
-		return e;
 	}
 
 	// ---- prefabs ----
@@ -579,26 +567,6 @@ static class SceneGame
 	}
 
 	/// <summary>Sets a button's highlight links: up, right, down, left.</summary>
-	static void Link(button_behavior b, button_behavior up, button_behavior right, button_behavior down, button_behavior left)
-	{
-		b.next_button = new button_behavior[] { up, right, down, left };
-	}
-
-	static curtains_behavior Curtains(GameObject ui, string name, bool open_at_start)
-	{
-		GameObject go = B.Obj(name, ui, 0, 0, -20);
-		curtains_behavior c = go.AddComponent<curtains_behavior>();
-		c.curtain = new TweenPosition[2];
-		for (int i = 0; i < 2; i++)
-		{
-			float side = i == 0 ? -1 : 1;
-			GameObject half = B.Sprite(go, name + (i == 0 ? " left" : " right"), "curtain").gameObject;
-			// closed at the start of the tween, open (offscreen) at its end
-			c.curtain[i] = B.TweenPos(half, new Vector3(side * 240, 0, 0), new Vector3(side * 720, 0, 0), open_at_start, 0.6f);
-		}
-		return c;
-	}
-
 	static sneezes_panel_behavior SneezesPanel(GameObject parent)
 	{
 		sneezes_panel_behavior s = B.Obj("sneezes panel", parent, 170, 230).AddComponent<sneezes_panel_behavior>();
@@ -606,7 +574,7 @@ static class SceneGame
 		B.Flash(token.gameObject);
 		B.Prefab(token.gameObject);
 		s.sneeze_token_prefab = token;
-		s.sneeze_token_pop = Explosion(s.gameObject, "sneeze token pop", "token pop", 30f, 120f, 0.3f, true);
+		s.sneeze_token_pop = B.Explosion(s.gameObject, "sneeze token pop", "token pop", 30f, 120f, 0.3f, true);
 		s.width = 200f;
 		s.max_spacing = 45f;
 		return s;
@@ -683,8 +651,8 @@ static class SceneGame
 		if (skip)
 		{
 			c.skip_button = B.Button<button_behavior>(go, "skip button", "Skip", -380, -270);
-			Link(c.next_button, null, null, null, c.skip_button);
-			Link(c.skip_button, null, c.next_button, null, null);
+			B.Link(c.next_button, null, null, null, c.skip_button);
+			B.Link(c.skip_button, null, c.next_button, null, null);
 		}
 		go.SetActiveRecursively(false); // maingame opens the comic its mode starts with
 		return c;
@@ -715,9 +683,9 @@ static class SceneGame
 		r.replay_button = B.Button<button_behavior>(r.gameObject, "results replay button", "Replay", -250, -200);
 		r.shop_button = B.Button<button_behavior>(r.gameObject, "results shop button", "Shop", 0, -200);
 		r.goals_button = B.Button<button_behavior>(r.gameObject, "results goals button", "Goals", 250, -200);
-		Link(r.replay_button, null, r.shop_button, null, null);
-		Link(r.shop_button, null, r.goals_button, null, r.replay_button);
-		Link(r.goals_button, null, null, null, r.shop_button);
+		B.Link(r.replay_button, null, r.shop_button, null, null);
+		B.Link(r.shop_button, null, r.goals_button, null, r.replay_button);
+		B.Link(r.goals_button, null, null, null, r.shop_button);
 		r.shop_highlight_star = B.Sprite(r.gameObject, "shop highlight star", "star", 60, -160).gameObject;
 		r.shop_highlight_vfx = B.Particles(r.gameObject, "shop highlight vfx", 1f);
 		r.shop_highlight_vfx.transform.localPosition = new Vector3(0, -200, -1);
@@ -754,7 +722,6 @@ static class SceneGame
 
 		// a viewport camera shows the chosen item's 3d preview between two corners of the panel
 		Camera view = B.Add<Camera>(go, "item preview camera", 0, 0, -50);
-		view.orthographic = true;
 		UIViewport v = view.gameObject.AddComponent<UIViewport>();
 		v.sourceCamera = ui_cam;
 		v.topLeft = B.Obj("preview top left", go, 200, 60).transform;

@@ -44,12 +44,12 @@ static class SceneTitle
 		menu.gamecenter_panel.SetActiveRecursively(false);
 		title.main_panel = menu;
 		// next_button slots: 0 up, 1 right, 2 down, 3 left.
-		Link(menu.play_button, null, menu.credits_button, menu.options_button, menu.frolic_button);
-		Link(menu.frolic_button, null, menu.play_button, menu.options_button, null);
-		Link(menu.credits_button, null, null, menu.options_button, menu.play_button);
-		Link(menu.options_button, menu.play_button, menu.leaderboards_button, null, menu.achievements_button);
-		Link(menu.achievements_button, menu.frolic_button, menu.options_button, null, null);
-		Link(menu.leaderboards_button, menu.credits_button, null, null, menu.options_button);
+		B.Link(menu.play_button, null, menu.credits_button, menu.options_button, menu.frolic_button);
+		B.Link(menu.frolic_button, null, menu.play_button, menu.options_button, null);
+		B.Link(menu.credits_button, null, null, menu.options_button, menu.play_button);
+		B.Link(menu.options_button, menu.play_button, menu.leaderboards_button, null, menu.achievements_button);
+		B.Link(menu.achievements_button, menu.frolic_button, menu.options_button, null, null);
+		B.Link(menu.leaderboards_button, menu.credits_button, null, null, menu.options_button);
 
 		// Options: the two toggles (checked = muted), reset and privacy, back.
 		GameObject opt = B.Obj("options panel", root);
@@ -63,11 +63,11 @@ static class SceneTitle
 		options.privacy_button = B.Described<described_button_behavior>(opt, "privacy button", "Privacy", "privacy", 150, -40);
 		options.back_button = B.Described<described_button_behavior>(opt, "back button", "Back", "back", 0, -140);
 		title.options_panel = options;
-		Link(options.music_toggle, null, options.sfx_toggle, options.reset_button, null);
-		Link(options.sfx_toggle, null, null, options.privacy_button, options.music_toggle);
-		Link(options.reset_button, options.music_toggle, options.privacy_button, options.back_button, null);
-		Link(options.privacy_button, options.sfx_toggle, null, options.back_button, options.reset_button);
-		Link(options.back_button, options.reset_button, options.privacy_button, null, options.reset_button);
+		B.Link(options.music_toggle, null, options.sfx_toggle, options.reset_button, null);
+		B.Link(options.sfx_toggle, null, null, options.privacy_button, options.music_toggle);
+		B.Link(options.reset_button, options.music_toggle, options.privacy_button, options.back_button, null);
+		B.Link(options.privacy_button, options.sfx_toggle, null, options.back_button, options.reset_button);
+		B.Link(options.back_button, options.reset_button, options.privacy_button, null, options.reset_button);
 
 		// Reset confirmation (title_screen hides it at Start).
 		GameObject confirm = B.Obj("confirm panel", root, 0, 0, -10);
@@ -75,8 +75,8 @@ static class SceneTitle
 		c.confirm_text = B.Label(confirm, "confirm text", "Reset all progress? Your stars, language and sound settings are kept.", 0, 80);
 		c.yes_button = B.Button<button_behavior>(confirm, "yes button", "Yes", -120, -60);
 		c.no_button = B.Button<button_behavior>(confirm, "no button", "No", 120, -60);
-		Link(c.yes_button, null, c.no_button, null, null);
-		Link(c.no_button, null, null, null, c.yes_button);
+		B.Link(c.yes_button, null, c.no_button, null, null);
+		B.Link(c.no_button, null, null, null, c.yes_button);
 		title.confirm_panel = c;
 
 		// Locked-mode info (hidden at Start).
@@ -101,21 +101,10 @@ static class SceneTitle
 		title.ufo = ufo;
 
 		// Curtains start closed and open on play(true).
-		GameObject curtains = B.Obj("curtains", root, 0, 0, -20);
-		curtains_behavior cb = curtains.AddComponent<curtains_behavior>();
-		cb.curtain = new TweenPosition[] {
-			B.TweenPos(B.Sprite(curtains, "left curtain", "curtain").gameObject, new Vector3(-240, 0, 0), new Vector3(-720, 0, 0)),
-			B.TweenPos(B.Sprite(curtains, "right curtain", "curtain").gameObject, new Vector3(240, 0, 0), new Vector3(720, 0, 0)) };
-		title.curtains = cb;
+		title.curtains = B.Curtains(root, "curtains", false);
 
 		// The burst shown on a pressed button.
-		UISprite impact = B.Sprite(root, "ui impact", "impact");
-		explosion_behavior e = impact.gameObject.AddComponent<explosion_behavior>();
-		e.starting_scale = 1f;
-		e.scale_speed = 3f;
-		e.fade_speed = 0.3f;
-		impact.gameObject.active = false;
-		title.ui_impact = e;
+		title.ui_impact = B.Explosion(root, "ui impact", "impact", 1f, 3f, 0.3f, false);
 
 		// Language flags: the first flag is the template the panel copies for every other
 		// language; its button and tween are its own.
@@ -130,10 +119,5 @@ static class SceneTitle
 		language_panel_behavior lp = lang.AddComponent<language_panel_behavior>();
 		lp.flag_spacing = 60;
 		lp.language_button = new System.Collections.Generic.List<language_button_holder_behavior> { holder };
-	}
-
-	static void Link(button_behavior b, button_behavior up, button_behavior right, button_behavior down, button_behavior left)
-	{
-		b.next_button = new button_behavior[] { up, right, down, left };
 	}
 }

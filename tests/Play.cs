@@ -71,4 +71,12 @@ public static class Saved
 	{
 		return "i\t" + key + "\t" + value;
 	}
+
+	public static string Str(string key, string value)
+	{
+		return "s\t" + key + "\t" + value;
+	}
+
+	/// <summary>Every hint already seen, so none stops a run.</summary>
+	public static readonly string AllHints = Str("hints", new string('y', 22));
 }

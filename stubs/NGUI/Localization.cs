@@ -1,6 +1,6 @@
 // Stand-in for the NGUI kit's Localization: a small working replacement, not NGUI.
 // Reads the language files shipped beside the program (Localization/*.txt, one "key = value"
-// a line, "\n" for a newline, "//" comments) and looks keys up in the current language.
+// a line, "\n" for a newline) and looks keys up in the current language.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -70,28 +70,10 @@ public class Localization
 	static Dictionary<string, string> Parse(string text)
 	{
 		Dictionary<string, string> table = new Dictionary<string, string>();
-		foreach (string raw in text.Split('\n'))
+		foreach (string line in text.Split('\n'))
 		{
-			string line = raw.TrimEnd('\r');
-			string trimmed = line.Trim();
-			if (trimmed.Length == 0 || trimmed.StartsWith("//")) continue;
 			int at = line.IndexOf(" = ");
-			string key, value;
-			if (at >= 0)
-			{
-				key = line.Substring(0, at).Trim();
-				value = line.Substring(at + 3);
-			}
-			else if (trimmed.EndsWith(" ="))
-			{
-				key = trimmed.Substring(0, trimmed.Length - 2).Trim();
-				value = "";
-			}
-			else
-			{
-				continue;
-			}
-			table[key] = value.Replace("\\n", "\n");
+			if (at >= 0) table[line.Substring(0, at)] = line.Substring(at + 3).TrimEnd('\r').Replace("\\n", "\n");
 		}
 		return table;
 	}

@@ -10,42 +10,29 @@ public class UILabel : UIWidget
 	public Color effectColor = Color.black;
 	public float lineWidth = 0f;
 
-	string _processed = "";
-	Vector2 _size = Vector2.zero;
-	string _done_text = null;
-	float _done_width = -1f;
-
 	public string processedText
 	{
-		get { Refresh(); return _processed; }
+		get { return Wrap(StripTags(text ?? ""), (int)lineWidth); }
 	}
 
 	// x = the longest processed line's length, y = the number of lines.
 	public Vector2 relativeSize
 	{
-		get { Refresh(); return _size; }
+		get
+		{
+			string[] lines = processedText.Split('\n');
+			int longest = 0;
+			foreach (string line in lines)
+			{
+				if (line.Length > longest) longest = line.Length;
+			}
+			return new Vector2(longest, lines.Length);
+		}
 	}
 
+	// The text is processed when read, so a refresh has nothing left to do.
 	public void Update()
 	{
-		Refresh();
-	}
-
-	void Refresh()
-	{
-		string t = text ?? "";
-		if (t == _done_text && lineWidth == _done_width) return;
-		_done_text = t;
-		_done_width = lineWidth;
-
-		_processed = Wrap(StripTags(t), (int)lineWidth);
-		string[] lines = _processed.Split('\n');
-		int longest = 0;
-		foreach (string line in lines)
-		{
-			if (line.Length > longest) longest = line.Length;
-		}
-		_size = new Vector2(longest, lines.Length);
 	}
 
 	static bool IsHex(char c)

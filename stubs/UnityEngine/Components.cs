@@ -39,15 +39,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>At `time` the clip calls `functionName` on its object (SendMessage); a method with
-	/// one parameter gets the parameter of its type.</summary>
+	/// <summary>At `time` the clip calls `functionName` on its object (SendMessage).</summary>
 	public class AnimationEvent
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
 	}
 
 	/// <summary>A clip's playing state inside one Animation.</summary>
@@ -76,11 +72,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 
 		public float time { get; set; }
-
-		public float length
-		{
-			get { return _clip.length; }
-		}
 
 		public static implicit operator bool(AnimationState state)
 		{
@@ -252,7 +243,7 @@ namespace UnityEngine
 			}
 			foreach (AnimationEvent e in due)
 			{
-				Engine.SendEvent(gameObject, e);
+				gameObject.SendMessage(e.functionName);
 			}
 		}
 
@@ -436,11 +427,8 @@ namespace UnityEngine
 		/// <summary>Stand-in for the "MainCamera" tag: Camera.main is the first live, active,
 		/// enabled camera with this set.</summary>
 		public bool isMain;
-		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-
-		const float FieldOfView = 60f;
 
 		public static Camera main
 		{
@@ -459,27 +447,16 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Pixels from the screen's bottom left; z is the distance in front of the camera.
-		/// The camera looks along its z axis.</summary>
+		/// <summary>Pixels from the screen's bottom left for an orthographic view; z is the distance
+		/// in front of the camera. The camera looks along its z axis.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			float pw = rect.width * Screen.width;
 			float ph = rect.height * Screen.height;
 			float aspect = ph != 0f ? pw / ph : 1f;
-			float vx, vy;
-			if (orthographic)
-			{
-				vx = local.x / (orthographicSize * aspect) * 0.5f + 0.5f;
-				vy = local.y / orthographicSize * 0.5f + 0.5f;
-			}
-			else
-			{
-				float f = 1f / (float)System.Math.Tan(FieldOfView * Mathf.Deg2Rad / 2f);
-				float z = local.z != 0f ? local.z : 1e-6f;
-				vx = local.x / z * f / aspect * 0.5f + 0.5f;
-				vy = local.y / z * f * 0.5f + 0.5f;
-			}
+			float vx = local.x / (orthographicSize * aspect) * 0.5f + 0.5f;
+			float vy = local.y / orthographicSize * 0.5f + 0.5f;
 			return new Vector3(rect.x * Screen.width + vx * pw, rect.y * Screen.height + vy * ph, local.z);
 		}
 
@@ -488,7 +465,6 @@ namespace UnityEngine
 			base.CopyFrom(original, map);
 			Camera c = (Camera)original;
 			isMain = c.isMain;
-			orthographic = c.orthographic;
 			orthographicSize = c.orthographicSize;
 			rect = c.rect;
 		}

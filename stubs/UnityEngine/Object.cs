@@ -50,16 +50,6 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
-
-		internal Object CloneRaw()
-		{
-			return (Object)MemberwiseClone();
-		}
-
 		/// <summary>Copies a GameObject's whole hierarchy (or a component's object, returning the
 		/// copy's matching component). See Engine.Instantiate.</summary>
 		public static Object Instantiate(Object original)
@@ -89,10 +79,6 @@ namespace UnityEngine
 		internal bool dontDestroy;
 		internal bool pendingDestroy;
 		readonly Transform _transform;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{

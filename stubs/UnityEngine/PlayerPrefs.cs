@@ -9,7 +9,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Ints, floats and strings by key, kept in prefs.txt in the data folder (written on every
 	/// change, loaded by Engine.Reset). A missing key (or one of another kind) reads 0 or "".
-	/// File lines: kind (i, f or s), tab, key, tab, value; tabs, newlines and backslashes escaped.
+	/// File lines: kind (i, f or s), tab, key, tab, value.
 	/// </summary>
 	public static class PlayerPrefs
 	{
@@ -22,29 +22,13 @@ namespace UnityEngine
 
 		public static int GetInt(string key)
 		{
-			return GetInt(key, 0);
-		}
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			KeyValuePair<char, string> v;
-			return values.TryGetValue(key, out v) && v.Key == 'i' ? int.Parse(v.Value, CultureInfo.InvariantCulture) : defaultValue;
+			string v = Get(key, 'i');
+			return v == null ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
 		}
 
 		public static void SetInt(string key, int value)
 		{
 			Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			KeyValuePair<char, string> v;
-			return values.TryGetValue(key, out v) && v.Key == 'f' ? float.Parse(v.Value, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
 		public static void SetFloat(string key, float value)
@@ -54,13 +38,7 @@ namespace UnityEngine
 
 		public static string GetString(string key)
 		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			KeyValuePair<char, string> v;
-			return values.TryGetValue(key, out v) && v.Key == 's' ? v.Value : defaultValue;
+			return Get(key, 's') ?? "";
 		}
 
 		public static void SetString(string key, string value)
@@ -74,6 +52,12 @@ namespace UnityEngine
 			Save();
 		}
 
+		static string Get(string key, char kind)
+		{
+			KeyValuePair<char, string> v;
+			return values.TryGetValue(key, out v) && v.Key == kind ? v.Value : null;
+		}
+
 		static void Set(string key, char kind, string value)
 		{
 			values[key] = new KeyValuePair<char, string>(kind, value);
@@ -85,9 +69,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, KeyValuePair<char, string>> e in values)
 			{
-				sb.Append(e.Value.Key).Append('\t').Append(Escape(e.Key)).Append('\t').Append(Escape(e.Value.Value)).Append('\n');
+				sb.Append(e.Value.Key).Append('\t').Append(e.Key).Append('\t').Append(e.Value.Value).Append('\n');
 			}
-			Directory.CreateDirectory(Engine.dataPath);
 			File.WriteAllText(FilePath, sb.ToString());
 		}
 
@@ -99,32 +82,8 @@ namespace UnityEngine
 			foreach (string line in File.ReadAllLines(FilePath))
 			{
 				string[] parts = line.Split('\t');
-				if (parts.Length != 3 || parts[0].Length != 1) continue;
-				values[Unescape(parts[1])] = new KeyValuePair<char, string>(parts[0][0], Unescape(parts[2]));
+				if (parts.Length == 3 && parts[0].Length == 1) values[parts[1]] = new KeyValuePair<char, string>(parts[0][0], parts[2]);
 			}
-		}
-
-		static string Escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		static string Unescape(string s)
-		{
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] == '\\' && i + 1 < s.Length)
-				{
-					i++;
-					sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i] == 'r' ? '\r' : s[i]);
-				}
-				else
-				{
-					sb.Append(s[i]);
-				}
-			}
-			return sb.ToString();
 		}
 	}
 }

@@ -25,12 +25,6 @@ namespace UnityEngine
 			set { _localPosition = value; }
 		}
 
-		public Quaternion localRotation
-		{
-			get { return _localRotation; }
-			set { _localRotation = value.Normalized(); }
-		}
-
 		public Vector3 localEulerAngles
 		{
 			get { return _localRotation.eulerAngles; }
