@@ -23,10 +23,12 @@ static class B
 		return Obj(name, parent, x, y, z).AddComponent<T>();
 	}
 
+	/// <summary>A label showing its text in the current language: a key of the language files
+	/// reads as its value, any other text as it is.</summary>
 	public static UILabel Label(GameObject parent, string name, string text = "", float x = 0, float y = 0)
 	{
 		UILabel l = Add<UILabel>(parent, name, x, y);
-		l.text = text;
+		l.text = Localization.instance.Get(text);
 		return l;
 	}
 
@@ -124,6 +126,16 @@ static class B
 		{
 			a.clip = Clip(clip, length);
 		}
+		return a;
+	}
+
+	/// <summary>A looping sound that plays whenever its object is on; the game mutes it or sets its
+	/// volume.</summary>
+	public static AudioSource Loop(GameObject go, string clip, float length)
+	{
+		AudioSource a = Audio(go, clip, length);
+		a.loop = true;
+		a.playOnAwake = true;
 		return a;
 	}
 

@@ -26,7 +26,7 @@ static class SceneGame
 		butterfly_behavior butterfly = Butterfly(holder);
 		ice_wall_behavior ice = B.Obj("ice wall", holder).AddComponent<ice_wall_behavior>();
 		ice.transform.localScale = new Vector3(40, 2, 2);
-		B.Audio(ice.gameObject, "SFX_Moon_Ice_Wall_Loop", 4f);
+		B.Loop(ice.gameObject, "SFX_Moon_Ice_Wall_Loop", 4f);
 		ice.gameObject.SetActiveRecursively(false);
 
 		explosion_behavior sneeze_puff = B.Explosion(null, "sneeze puff", "sneeze puff", 1f, 3f, 0.4f, false);
@@ -82,15 +82,15 @@ static class SceneGame
 		// slides in quickly and lingers; at its end the toast drops back out of sight
 		B.TweenPos(toast.gameObject, new Vector3(0, 420, 0), new Vector3(0, 200, 0), false, 3f).method = UITweener.Method.EaseOut;
 		B.Sprite(toast.gameObject, "toast background", "goal toast");
-		B.Label(toast.gameObject, "goal toast title", "Goal complete!", 0, 30);
+		B.Label(toast.gameObject, "goal toast title", "goal complete", 0, 30);
 		toast.goal_text = B.Label(toast.gameObject, "goal toast text", "", 0, -10);
 
 		hint_panel_behavior hint_panel = HintPanel(ui);
 		pause_panel_behavior pause_panel = B.Obj("pause panel", ui).AddComponent<pause_panel_behavior>();
-		B.Label(pause_panel.gameObject, "pause title", "Paused", 0, 250);
-		pause_panel.resume_button = B.Button<button_behavior>(pause_panel.gameObject, "resume button", "Resume", 300, 100);
-		pause_panel.restart_button = B.Button<button_behavior>(pause_panel.gameObject, "restart button", "Restart", 300, 0);
-		pause_panel.shop_button = B.Button<button_behavior>(pause_panel.gameObject, "shop button", "Quit to shop", 300, -100);
+		B.Label(pause_panel.gameObject, "pause title", "paused", 0, 250);
+		pause_panel.resume_button = B.Button<button_behavior>(pause_panel.gameObject, "resume button", "resume", 300, 100);
+		pause_panel.restart_button = B.Button<button_behavior>(pause_panel.gameObject, "restart button", "restart", 300, 0);
+		pause_panel.shop_button = B.Button<button_behavior>(pause_panel.gameObject, "shop button", "quit to shop", 300, -100);
 		check_button_behavior music_toggle = B.Check(pause_panel.gameObject, "music toggle", "button description music", 250, -220);
 		check_button_behavior sfx_toggle = B.Check(pause_panel.gameObject, "sfx toggle", "button description sfx", 350, -220);
 		B.Link(pause_panel.resume_button, null, null, pause_panel.restart_button, null);
@@ -104,18 +104,18 @@ static class SceneGame
 		confirm_panel_behavior confirm_panel = B.Obj("confirm panel", ui).AddComponent<confirm_panel_behavior>();
 		confirm_panel.confirm_text = B.Label(confirm_panel.gameObject, "confirm text", "", 0, 80);
 		confirm_panel.confirm_text.lineWidth = 30;
-		confirm_panel.yes_button = B.Button<button_behavior>(confirm_panel.gameObject, "yes button", "Yes", -120, -60);
-		confirm_panel.no_button = B.Button<button_behavior>(confirm_panel.gameObject, "no button", "No", 120, -60);
+		confirm_panel.yes_button = B.Button<button_behavior>(confirm_panel.gameObject, "yes button", "yes", -120, -60);
+		confirm_panel.no_button = B.Button<button_behavior>(confirm_panel.gameObject, "no button", "no", 120, -60);
 		B.Link(confirm_panel.yes_button, null, confirm_panel.no_button, null, null);
 		B.Link(confirm_panel.no_button, null, null, null, confirm_panel.yes_button);
 		confirm_panel.gameObject.SetActiveRecursively(false); // nothing hides it before its first question
 
 		continue_panel_behavior continue_panel = B.Obj("continue panel", ui).AddComponent<continue_panel_behavior>();
-		B.Label(continue_panel.gameObject, "continue text", "Caught! Spray the crab to get away?", 0, 120).lineWidth = 30;
+		B.Label(continue_panel.gameObject, "continue text", "caught", 0, 120).lineWidth = 30;
 		B.Sprite(continue_panel.gameObject, "spray icon", "item icon crab_spray", -60, 30);
 		continue_panel.count_label = B.Label(continue_panel.gameObject, "spray count", "x 0", 40, 30);
-		continue_panel.yes_button = B.Button<button_behavior>(continue_panel.gameObject, "continue yes button", "Use spray", -120, -80);
-		continue_panel.no_button = B.Button<button_behavior>(continue_panel.gameObject, "continue no button", "No thanks", 120, -80);
+		continue_panel.yes_button = B.Button<button_behavior>(continue_panel.gameObject, "continue yes button", "use spray", -120, -80);
+		continue_panel.no_button = B.Button<button_behavior>(continue_panel.gameObject, "continue no button", "no thanks", 120, -80);
 		B.Link(continue_panel.yes_button, null, continue_panel.no_button, null, null);
 		B.Link(continue_panel.no_button, null, null, null, continue_panel.yes_button);
 
@@ -131,7 +131,7 @@ static class SceneGame
 		constant_spin_behavior spinner = B.Sprite(payment, "payment spinner", "spinner", 0, 40).gameObject.AddComponent<constant_spin_behavior>();
 		spinner.speed = new Vector3(0, 0, -180);
 		spinner.ignoreTimescale = true; // turns while the game waits
-		B.Label(payment, "payment text", "Processing payment...", 0, -40);
+		B.Label(payment, "payment text", "processing payment", 0, -40);
 		shop_panel_behavior shop_panel = ShopPanel(ui, ui_cam, currency);
 
 		explosion_behavior ui_impact = B.Explosion(ui, "ui impact", "button impact", 60f, 200f, 0.3f, true);
@@ -227,9 +227,11 @@ static class SceneGame
 		m.model = B.Obj("model", go);
 		AnimationClip mega = B.AnimClip("sneeze_mega", 2f);
 		mega.AddEvent(new AnimationEvent { time = 1.2f, functionName = "omega_choo" });
+		AnimationClip enter = B.AnimClip("sneeze_enter", 0.4f);
+		enter.AddEvent(new AnimationEvent { time = 0f, functionName = "play_sfx_from_set_by_name", stringParameter = "ahh" });
 		B.Anim(m.model,
 			B.AnimClip("idle", 2f, true), B.AnimClip("idle_travel", 1f, true), B.AnimClip("startgame", 1.5f),
-			B.AnimClip("sneeze_enter", 0.4f), B.AnimClip("sneeze_idle", 0.5f, true), B.AnimClip("sneeze_exit", 0.5f),
+			enter, B.AnimClip("sneeze_idle", 0.5f, true), B.AnimClip("sneeze_exit", 0.5f),
 			B.AnimClip("sneeze_laugh", 1f), B.AnimClip("sniffle", 0.8f), B.AnimClip("frozen", 0.5f, true),
 			B.AnimClip("thaw", 0.6f), B.AnimClip("pain_1", 0.8f), B.AnimClip("pain_2", 0.8f),
 			B.AnimClip("caught", 1f), mega, B.AnimClip("bored_snore", 2.5f), B.AnimClip("bored_yawn", 2f),
@@ -304,7 +306,7 @@ static class SceneGame
 		c.model = B.Obj("model", go);
 		B.Anim(c.model, B.AnimClip("idle", 1f, true), B.AnimClip("grab", 1f), B.AnimClip("missed_grab", 1f));
 		c.grabbed_spot = B.Obj("grabbed spot", go, 0, 0.8f, -0.5f);
-		AudioSource a = B.Audio(go, "SFX_Moon_Crab_Chase_Loop", 4f);
+		AudioSource a = B.Loop(go, "SFX_Moon_Crab_Chase_Loop", 4f);
 		a.maxDistance = 20f;
 		return c;
 	}
@@ -400,7 +402,7 @@ static class SceneGame
 				break;
 			case planet_type_enum.comet:
 				comet_behavior c = go.AddComponent<comet_behavior>();
-				B.Audio(go, "SFX_Moon_Comet_Idle_Loop", 3f);
+				B.Loop(go, "SFX_Moon_Comet_Idle_Loop", 3f);
 				c.flame_anim = B.Sprite(go, "flame", "cometflame_green_0", 0, -0.8f).gameObject.AddComponent<UISpriteAnimation>();
 				c.flame_anim.namePrefix = "cometflame_green_";
 				B.Audio(c.flame_anim.gameObject, "SFX_Moon_Comet_Flame_Loop", 2f);
@@ -612,9 +614,9 @@ static class SceneGame
 		goals_panel_behavior g = B.Obj("goals panel", ui).AddComponent<goals_panel_behavior>();
 		g.goal_list = B.Obj("goal list", g.gameObject, -100, 200);
 		g.extra_pieces = B.Obj("goal extras", g.gameObject);
-		B.Label(g.extra_pieces, "goals title", "Goals", -100, 290);
+		B.Label(g.extra_pieces, "goals title", "goals", -100, 290);
 		g.total_goals_complete_text = B.Label(g.extra_pieces, "total goals text", "", -100, -220);
-		g.goal_button = B.Button<button_behavior>(g.extra_pieces, "collect button", "Collect", -100, -280);
+		g.goal_button = B.Button<button_behavior>(g.extra_pieces, "collect button", "collect", -100, -280);
 		g.goal_button_text = g.goal_button.GetComponentInChildren<UILabel>();
 
 		GameObject e = B.Obj("goal entry");
@@ -647,10 +649,10 @@ static class SceneGame
 			B.Label(p, "caption", name + ", page " + (i + 1) + " of " + pages, 0, -250);
 			c.page[i] = B.TweenPos(p, Vector3.zero, new Vector3(-1200, 0, 0), false, 0.4f);
 		}
-		c.next_button = B.Button<button_behavior>(go, "next button", "Next", 380, -270);
+		c.next_button = B.Button<button_behavior>(go, "next button", "next", 380, -270);
 		if (skip)
 		{
-			c.skip_button = B.Button<button_behavior>(go, "skip button", "Skip", -380, -270);
+			c.skip_button = B.Button<button_behavior>(go, "skip button", "skip", -380, -270);
 			B.Link(c.next_button, null, null, null, c.skip_button);
 			B.Link(c.skip_button, null, c.next_button, null, null);
 		}
@@ -676,13 +678,13 @@ static class SceneGame
 	static results_panel_behavior ResultsPanel(GameObject ui)
 	{
 		results_panel_behavior r = B.Obj("results panel", ui).AddComponent<results_panel_behavior>();
-		B.Label(r.gameObject, "results title", "Results", 0, 240);
+		B.Label(r.gameObject, "results title", "results", 0, 240);
 		r.distance_text = B.Label(r.gameObject, "results distance", "", 0, 140);
 		r.combo_text = B.Label(r.gameObject, "results combo", "", 0, 50);
 		r.stars_text = B.Label(r.gameObject, "results stars", "", 0, -40);
-		r.replay_button = B.Button<button_behavior>(r.gameObject, "results replay button", "Replay", -250, -200);
-		r.shop_button = B.Button<button_behavior>(r.gameObject, "results shop button", "Shop", 0, -200);
-		r.goals_button = B.Button<button_behavior>(r.gameObject, "results goals button", "Goals", 250, -200);
+		r.replay_button = B.Button<button_behavior>(r.gameObject, "results replay button", "replay", -250, -200);
+		r.shop_button = B.Button<button_behavior>(r.gameObject, "results shop button", "shop", 0, -200);
+		r.goals_button = B.Button<button_behavior>(r.gameObject, "results goals button", "goals", 250, -200);
 		B.Link(r.replay_button, null, r.shop_button, null, null);
 		B.Link(r.shop_button, null, r.goals_button, null, r.replay_button);
 		B.Link(r.goals_button, null, null, null, r.shop_button);
@@ -697,7 +699,7 @@ static class SceneGame
 		GameObject go = B.Obj("shop panel", ui);
 		shop_panel_behavior s = go.AddComponent<shop_panel_behavior>();
 		B.TweenPos(go, new Vector3(0, -1000, 0), Vector3.zero, false, 0.6f); // waits offscreen below
-		B.Label(go, "shop title", "Shop", 0, 290);
+		B.Label(go, "shop title", "shop", 0, 290);
 		s.upgrades_holder = B.Obj("upgrades", go, -440, 200).transform;
 		s.premiums_holder = B.Obj("premiums", go, -440, -200).transform;
 		s.item_spacing = 110;
@@ -715,8 +717,8 @@ static class SceneGame
 		s.upgrade_fill = B.Add<UIFilledSprite>(s.upgrade_bar, "upgrade fill");
 		s.upgrade_fill.spriteName = "bar fill";
 		s.stock_label = B.Label(go, "stock label", "", 300, -60);
-		s.buy_button = B.Button<button_behavior>(go, "buy button", "Buy", 300, -160);
-		s.replay_button = B.Button<button_behavior>(go, "shop replay button", "Replay", 380, -260);
+		s.buy_button = B.Button<button_behavior>(go, "buy button", "buy", 300, -160);
+		s.replay_button = B.Button<button_behavior>(go, "shop replay button", "replay", 380, -260);
 		s.replay_button.next_button[0] = s.buy_button;
 		s.buy_button.next_button[2] = s.replay_button;
 

@@ -34,13 +34,13 @@ static class SceneTitle
 		GameObject main = B.Obj("main panel", root);
 		B.TweenPos(main, new Vector3(0, -700, 0), new Vector3(0, -60, 0));
 		title_menu_panel_behavior menu = main.AddComponent<title_menu_panel_behavior>();
-		menu.frolic_button = B.Described<described_button_behavior>(main, "frolic button", "Frolic", "frolic", -220, 0);
-		menu.play_button = B.Described<described_button_behavior>(main, "play button", "Play", "play", 0, 0);
-		menu.credits_button = B.Described<described_button_behavior>(main, "credits button", "Credits", "credits", 220, 0);
-		menu.options_button = B.Described<described_button_behavior>(main, "options button", "Options", "options", 0, -110);
+		menu.frolic_button = B.Described<described_button_behavior>(main, "frolic button", "frolic", "frolic", -220, 0);
+		menu.play_button = B.Described<described_button_behavior>(main, "play button", "play", "play", 0, 0);
+		menu.credits_button = B.Described<described_button_behavior>(main, "credits button", "credits", "credits", 220, 0);
+		menu.options_button = B.Described<described_button_behavior>(main, "options button", "options", "options", 0, -110);
 		menu.gamecenter_panel = B.Obj("gamecenter panel", main);
-		menu.achievements_button = B.Described<described_button_behavior>(menu.gamecenter_panel, "achievements button", "Achievements", "achievements", -220, -110);
-		menu.leaderboards_button = B.Described<described_button_behavior>(menu.gamecenter_panel, "leaderboards button", "Leaderboards", "leaderboards", 220, -110);
+		menu.achievements_button = B.Described<described_button_behavior>(menu.gamecenter_panel, "achievements button", "achievements", "achievements", -220, -110);
+		menu.leaderboards_button = B.Described<described_button_behavior>(menu.gamecenter_panel, "leaderboards button", "leaderboards", "leaderboards", 220, -110);
 		menu.gamecenter_panel.SetActiveRecursively(false);
 		title.main_panel = menu;
 		// next_button slots: 0 up, 1 right, 2 down, 3 left.
@@ -57,11 +57,11 @@ static class SceneTitle
 		title_options_panel_behavior options = opt.AddComponent<title_options_panel_behavior>();
 		options.music_toggle = B.Check(opt, "music toggle", "music", -150, 60);
 		options.sfx_toggle = B.Check(opt, "sfx toggle", "sfx", 150, 60);
-		options.music_toggle.GetComponentInChildren<UILabel>().text = "Music";
-		options.sfx_toggle.GetComponentInChildren<UILabel>().text = "Sound";
-		options.reset_button = B.Described<described_button_behavior>(opt, "reset button", "Reset Data", "reset", -150, -40);
-		options.privacy_button = B.Described<described_button_behavior>(opt, "privacy button", "Privacy", "privacy", 150, -40);
-		options.back_button = B.Described<described_button_behavior>(opt, "back button", "Back", "back", 0, -140);
+		options.music_toggle.GetComponentInChildren<UILabel>().text = Localization.instance.Get("music");
+		options.sfx_toggle.GetComponentInChildren<UILabel>().text = Localization.instance.Get("sound");
+		options.reset_button = B.Described<described_button_behavior>(opt, "reset button", "reset data", "reset", -150, -40);
+		options.privacy_button = B.Described<described_button_behavior>(opt, "privacy button", "privacy", "privacy", 150, -40);
+		options.back_button = B.Described<described_button_behavior>(opt, "back button", "back", "back", 0, -140);
 		title.options_panel = options;
 		B.Link(options.music_toggle, null, options.sfx_toggle, options.reset_button, null);
 		B.Link(options.sfx_toggle, null, null, options.privacy_button, options.music_toggle);
@@ -72,9 +72,9 @@ static class SceneTitle
 		// Reset confirmation (title_screen hides it at Start).
 		GameObject confirm = B.Obj("confirm panel", root, 0, 0, -10);
 		confirm_panel_behavior c = confirm.AddComponent<confirm_panel_behavior>();
-		c.confirm_text = B.Label(confirm, "confirm text", "Reset all progress? Your stars, language and sound settings are kept.", 0, 80);
-		c.yes_button = B.Button<button_behavior>(confirm, "yes button", "Yes", -120, -60);
-		c.no_button = B.Button<button_behavior>(confirm, "no button", "No", 120, -60);
+		c.confirm_text = B.Label(confirm, "confirm text", "confirm reset", 0, 80);
+		c.yes_button = B.Button<button_behavior>(confirm, "yes button", "yes", -120, -60);
+		c.no_button = B.Button<button_behavior>(confirm, "no button", "no", 120, -60);
 		B.Link(c.yes_button, null, c.no_button, null, null);
 		B.Link(c.no_button, null, null, null, c.yes_button);
 		title.confirm_panel = c;
@@ -82,8 +82,8 @@ static class SceneTitle
 		// Locked-mode info (hidden at Start).
 		GameObject info = B.Obj("info panel", root, 0, 0, -10);
 		info_panel_behavior i = info.AddComponent<info_panel_behavior>();
-		B.Label(info, "info text", "Finish the game to unlock this", 0, 60);
-		i.ok_button = B.Button<button_behavior>(info, "ok button", "OK", 0, -60);
+		B.Label(info, "info text", "locked", 0, 60);
+		i.ok_button = B.Button<button_behavior>(info, "ok button", "ok", 0, -60);
 		title.info_panel = i;
 
 		title.button_description_label = B.Label(root, "button description", "", 0, -290);

@@ -286,6 +286,7 @@ public class maingame : MonoBehaviour
 		music_toggle.isChecked = PlayerPrefs.GetInt ("mute_music") > 0;
 		update_mutes ();
 		sfx_jukebox.audio.mute = star_sfx_jukebox.audio.mute = moon.sfx_jukebox.audio.mute = sfx_toggle.isChecked;
+		mute_loops (sfx_toggle.isChecked);
 	}
 
 	public void save_data ()
@@ -408,7 +409,7 @@ public class maingame : MonoBehaviour
 		goal_done [g.data] = true;
 		goal_complete_toast_queue.Add (g.data);
 		goals_completed_this_run = true;
-		data_tracker.goalCompleted (globals.goal_description (g.data), globals.goal_data [g.data].reward);
+		data_tracker.goalCompleted (globals.goal_description (g.data).Replace (",", ""), globals.goal_data [g.data].reward);
 	}
 
 	void increase_goal_progress (goal_type_enum t, float p)
@@ -2318,6 +2319,8 @@ public class maingame : MonoBehaviour
 					total_stars += star_count;
 					gamestate = gamestate_enum.new_game;
 					flurry_handler.end_run (star_count, "restart");
+					data_tracker.runEnd ();
+					data_tracker.writeRunSummary (distance, best_combo_this_run, star_count);
 					if (globals.button_highlight) {
 						globals.button_highlight.current_button = press_catcher;
 						globals.button_highlight.visible = false;
@@ -2341,6 +2344,8 @@ public class maingame : MonoBehaviour
 					close_curtains ();
 					globals.music_jukebox.play_by_name ("Music_Moon_Main_Menu");
 					flurry_handler.end_run (star_count, "shop");
+					data_tracker.runEnd ();
+					data_tracker.writeRunSummary (distance, best_combo_this_run, star_count);
 					open_shop ();
 				} else if (confirm_panel.no_button.clicked) {
 					new_ui_impact (confirm_panel.no_button);

@@ -96,8 +96,15 @@ public class TitleTests
 		Assert.Contains("English, Spanish", screens[1]);
 		Assert.Contains("[button description] Empieza", screens[2]);
 		Assert.Contains("language\tSpanish", p.File("prefs.txt"));
-		p.Again(Menu + "show", "--platform android_ouya");
-		Assert.Contains("[button description] Empieza", p.Out);
+		// the scenes' own labels come up in it too: the menu, options and a run's results
+		File.AppendAllLines(Path.Combine(p.Data, "prefs.txt"), new[] { Saved.Int("lifetime_runs", 31), Saved.AllHints });
+		p.Again(Menu + "show; click options button; wait 1.5; show; click back button; wait 1; click play button; wait 3; click skip button; wait 25; show", "--platform android_ouya");
+		screens = p.Out.Split("== ");
+		Assert.Contains("[button description] Empieza", screens[1]);
+		Assert.Contains("[play button] Jugar", screens[1]);
+		Assert.Contains("[music toggle] Música | [sfx toggle] Sonido | [reset button] Borrar datos", screens[2]);
+		Assert.Contains("[results title] Resultados", screens[3]);
+		Assert.Contains("[results replay button] Otra vez | [results shop button] Tienda", screens[3]);
 	}
 
 	[Fact]

@@ -1,6 +1,9 @@
-// Plain stand-in for the leaderboards and achievements plug-in: a local player, with scores and
-// achievement progress kept for the run of the program; the overlays print them.
+// Plain stand-in for the leaderboards and achievements plug-in: a local player, with the boards'
+// scores kept in the data folder (leaderboards.txt, a line "board<TAB>player<TAB>score" each, so
+// another player's best can be put there before a start) and achievement progress kept for the
+// run of the program; the overlays print them.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public enum GameCircleLeaderboardScope
@@ -51,8 +54,23 @@ public class GameCircle
 	// achievement id -> percent done
 	static Dictionary<string, float> _achievements = new Dictionary<string, float>();
 
+	static string FilePath
+	{
+		get { return Path.Combine(Application.persistentDataPath, "leaderboards.txt"); }
+	}
+
 	public static void init(bool a, bool b, bool c, bool d)
 	{
+		_scores.Clear();
+		if (File.Exists(FilePath))
+		{
+			foreach (string line in File.ReadAllLines(FilePath))
+			{
+				string[] parts = line.Split('\t');
+				long score;
+				if (parts.Length == 3 && long.TryParse(parts[2], out score)) Keep(parts[0], parts[1], score);
+			}
+		}
 		Debug.Log("[gamecircle] init: ready, player \"" + LocalAlias + "\"");
 		GameCircleManager.PlayerAliasReceived(LocalAlias);
 		GameCircleManager.ServiceReady();
@@ -61,11 +79,16 @@ public class GameCircle
 	public static void submitScore(string board, long score)
 	{
 		Debug.Log("[gamecircle] submitScore " + board + " " + score);
-		addScore(board, LocalAlias, score);
+		Keep(board, LocalAlias, score);
+		List<string> lines = new List<string>();
+		foreach (KeyValuePair<string, Dictionary<string, long>> b in _scores)
+		{
+			foreach (KeyValuePair<string, long> s in b.Value) lines.Add(b.Key + "\t" + s.Key + "\t" + s.Value);
+		}
+		File.WriteAllLines(FilePath, lines);
 	}
 
-	// Stand-in only: the host or a test adds a friend's score this way.
-	public static void addScore(string board, string alias, long score)
+	static void Keep(string board, string alias, long score)
 	{
 		Dictionary<string, long> kept;
 		if (!_scores.TryGetValue(board, out kept))

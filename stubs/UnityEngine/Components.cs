@@ -39,11 +39,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>At `time` the clip calls `functionName` on its object (SendMessage).</summary>
+	/// <summary>At `time` the clip calls `functionName` on its object (SendMessage), handing it
+	/// `stringParameter` when the method takes one.</summary>
 	public class AnimationEvent
 	{
 		public float time;
 		public string functionName;
+		public string stringParameter;
 	}
 
 	/// <summary>A clip's playing state inside one Animation.</summary>
@@ -243,7 +245,7 @@ namespace UnityEngine
 			}
 			foreach (AnimationEvent e in due)
 			{
-				gameObject.SendMessage(e.functionName);
+				gameObject.SendMessage(e.functionName, e.stringParameter);
 			}
 		}
 
@@ -290,6 +292,7 @@ namespace UnityEngine
 	{
 		float _time;
 		bool _playing;
+		bool _heard;
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
@@ -297,7 +300,8 @@ namespace UnityEngine
 		public bool mute { get; set; }
 		public bool loop { get; set; }
 		public float maxDistance { get; set; } = 500f;
-		/// <summary>Off unless a scene sets it (the designer's checkbox).</summary>
+		/// <summary>Off unless a scene sets it (the designer's checkbox): plays on awake and on each
+		/// activation.</summary>
 		public bool playOnAwake { get; set; }
 
 		public bool isPlaying
@@ -314,8 +318,8 @@ namespace UnityEngine
 		{
 			if (!Object.Alive(clip) || !CanPlay()) return;
 			_playing = true;
+			_heard = false;
 			_time = 0f;
-			if (!mute) Engine.RecordSound(clip.name);
 		}
 
 		public void Stop()
@@ -343,6 +347,12 @@ namespace UnityEngine
 				Stop();
 				return;
 			}
+			// Heard once it is still playing, unmuted, when the frame's sound goes out.
+			if (!_heard && !mute)
+			{
+				_heard = true;
+				Engine.RecordSound(clip.name);
+			}
 			_time += realDt;
 			if (_time >= clip.length)
 			{
@@ -365,6 +375,11 @@ namespace UnityEngine
 		}
 
 		internal override void EngineAwake()
+		{
+			if (playOnAwake) Play();
+		}
+
+		internal override void EngineActivated()
 		{
 			if (playOnAwake) Play();
 		}
