@@ -10,7 +10,7 @@ public class constant_spin_behavior : MonoBehaviour
 
 	void Start ()
 	{
-		_previous_time = Time.time;
+		_previous_time = Time.realtimeSinceStartup;
 		// Randomizes only axes that spin; the integer Random.Range gives whole degrees 0 to 359.
 		float rot_x = randomStartRot && speed.x != 0 ? Random.Range(0, 360) : transform.eulerAngles.x;
 		float rot_y = randomStartRot && speed.y != 0 ? Random.Range(0, 360) : transform.eulerAngles.y;

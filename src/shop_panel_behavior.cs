@@ -164,8 +164,8 @@ public class shop_panel_behavior : MonoBehaviour {
 			IAP_handler.purchase_product(((item_enum)n).ToString());
 		} else {
 			int price = item.current_price;
-			if(price > globals.main_game.total_stars) {
-				return;	//shouldn't actually come up
+			if(price < 0 || price > globals.main_game.total_stars) {
+				return;	//maxed, or more than the stars held
 			}
 
 			// Stars are spent and the level raised before logging, so the log records the new

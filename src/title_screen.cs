@@ -209,7 +209,7 @@ public class title_screen : MonoBehaviour
 	public void open_options_menu(bool b)
 	{
 		options_panel.play_tween(b);
-		if (b)
+		if (b && globals.button_highlight)
 		{
 			globals.button_highlight.current_button = options_panel.back_button;
 		}
