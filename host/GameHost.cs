@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// The engine's part and no more: builds the scenes the game loads, steps frames and passes on
-/// input, one command line at a time (see README / shared/design.md "The start").
+/// input, one command line at a time (see README, "Play").
 /// </summary>
 public class GameHost
 {

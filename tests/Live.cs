@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A scene loaded in this process through the host's own code, for the rules the jobs rest on:
+/// A scene loaded in this process through the host's own code, for the game's rules:
 /// the game's objects can be read and set up between frames. Each one starts from a fresh data
 /// folder; the game mode is set first, as the title screen would.
 /// </summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 1–8 and 27: the init scene, the title screen and the quit scene.</summary>
+/// <summary>The init scene, the title screen and the quit scene.</summary>
 public class TitleTests
 {
 	const string Menu = "wait 6; ";
