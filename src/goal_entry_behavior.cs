@@ -30,25 +30,25 @@ public class goal_entry_behavior : MonoBehaviour {
 	}
 	
 	public void update_from_goal () {
-		current_goal_class a = globals.main_game.current_goal[_number];
+		current_goal_class goal = globals.main_game.current_goal[_number];
 		// A negative goal id hides the row.
-		if (a.data < 0) {
+		if (goal.data < 0) {
 			gameObject.SetActiveRecursively(false);
 			return;
 		}
 		gameObject.SetActiveRecursively(true);
 		
-		int value = globals.goal_data[a.data].value;
-		goal_text.text = globals.goal_description(a.data);
-		reward_text.text = globals.goal_data[a.data].reward.ToString();
+		int value = globals.goal_data[goal.data].value;
+		goal_text.text = globals.goal_description(goal.data);
+		reward_text.text = globals.goal_data[goal.data].reward.ToString();
 		// Red until progress reaches the target, then green; the colour tag closes after the
 		// progress number.
-		if (a.progress < value) {
+		if (goal.progress < value) {
 			progress_text.text = globals.color_to_rgb(Color.red);
 		} else {
 			progress_text.text = globals.color_to_rgb(Color.green);		
 		}
-		progress_text.text += a.progress.ToString("#,###,##0.#") + "[-] / " + value.ToString("#,###,##0");
+		progress_text.text += goal.progress.ToString("#,###,##0.#") + "[-] / " + value.ToString("#,###,##0");
 	}
 	
 	void Awake () {

@@ -671,7 +671,7 @@ public class maingame : MonoBehaviour
 		// gives 45° slots and a shift in [0, 45).
 		float offset_offset = Random.value * 360f / starcount;
 
-		bool ateen = globals.item_data [item_enum.max_sneezes].current_level > 0;
+		bool max_sneezes_upgraded = globals.item_data [item_enum.max_sneezes].current_level > 0;
 		for (int i = 0; i < starcount; i += 1) {
 			// Pickups are spaced evenly around the orbit ring.
 			float offset = 360f / starcount * i;
@@ -680,10 +680,10 @@ public class maingame : MonoBehaviour
 			if (planet [p].type == planet_type_enum.smokey && i == 0) { // first pickup is a sneezestar
 				pickup [p_index].type = pickup_type_enum.dust;
 				pickup [p_index].name = "dust_" + i;
-			} else if (planet [p].type == planet_type_enum.record && i == 0 && ateen) {
+			} else if (planet [p].type == planet_type_enum.record && i == 0 && max_sneezes_upgraded) {
 				pickup [p_index].type = pickup_type_enum.dust;
 				pickup [p_index].name = "dust_" + i;
-			} else if (planet [p].type == planet_type_enum.friend && i == 0 && ateen) {
+			} else if (planet [p].type == planet_type_enum.friend && i == 0 && max_sneezes_upgraded) {
 				pickup [p_index].type = pickup_type_enum.dust;
 				pickup [p_index].name = "dust_" + i;
 			} else {
@@ -701,7 +701,7 @@ public class maingame : MonoBehaviour
 			if (globals.game_mode == game_mode_enum.frolic) {
 				pickup [cluster_index].type = pickup_type_enum.time;			
 				pickup [cluster_index].name = "time_x";
-			} else if (distance > globals.DUST_IN_CLUSTERS_END_DISTANCE || !ateen) {
+			} else if (distance > globals.DUST_IN_CLUSTERS_END_DISTANCE || !max_sneezes_upgraded) {
 				pickup [cluster_index].type = pickup_type_enum.star;				
 				pickup [cluster_index].name = "star_x";
 			} else {
@@ -982,16 +982,16 @@ public class maingame : MonoBehaviour
 	{
 		int t = -1;
 		float d = 0f;
-		Vector2 moon = new Vector2 ();
+		Vector2 from_pos = new Vector2 ();
 		if (this.moon.planet > -1) {
-			moon = planet [this.moon.planet].transform.position;
+			from_pos = planet [this.moon.planet].transform.position;
 		} else {
-			moon = this.moon.pos;
+			from_pos = this.moon.pos;
 		}
 		for (int i = 0; i < planet.Count; i += 1) {
 			if (planet [i].active && planet [i].type == planet_type_enum.basic) {
-				if (planet [i].transform.position.y > moon.y) {
-					float nd = MathP.dist_sqr (moon, planet [i].transform.position);
+				if (planet [i].transform.position.y > from_pos.y) {
+					float nd = MathP.dist_sqr (from_pos, planet [i].transform.position);
 					if (t < 0 || nd < d) {
 						t = i;
 						d = nd;

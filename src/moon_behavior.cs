@@ -194,9 +194,9 @@ public class moon_behavior : MonoBehaviour {
 		bool found=false;
 		for (int i=0; i<animation_set.Length; i++) {
 			if (animation_set[i] != null && animation_set[i].name == n) {
-				String reel = animation_set[i].random_animation();
-				if (reel != null && reel != String.Empty) {
-					model.animation.Play(reel);
+				String anim = animation_set[i].random_animation();
+				if (anim != null && anim != String.Empty) {
+					model.animation.Play(anim);
 				}
 				found = true;
 				break;

@@ -79,10 +79,10 @@ public class pickup_behavior : MonoBehaviour
 	void move_toward_moon()
 	{
 		//zoom toward the moon and disappear
-		float mooth = Time.deltaTime * globals.STAR_COLLECT_SPEED;
-		if(mooth < 1f)
+		float collect_step = Time.deltaTime * globals.STAR_COLLECT_SPEED;
+		if(collect_step < 1f)
 		{
-			transform.localPosition *= 1f-mooth;
+			transform.localPosition *= 1f-collect_step;
 		}
 		else
 		{
