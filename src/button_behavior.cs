@@ -20,8 +20,7 @@ public class button_behavior : MonoBehaviour
 				return globals.button_highlight.button_pressed;
 			else
 			{
-				bool temp = _pressed;
-				return temp;
+				return _pressed;
 			}
 		}
 	}
@@ -127,7 +126,7 @@ public class button_behavior : MonoBehaviour
 	/// </summary>
 	public void disabled_but_clickable()
 	{
-		if((bool)(uibutton))
+		if(uibutton)
 		{
 			uibutton.isEnabled = true;
 			uibutton.tweenTarget.GetComponent<UISlicedSprite>().color = uibutton.disabledColor;

@@ -52,7 +52,7 @@ public class continue_panel_behavior : MonoBehaviour {
 					
 					globals.main_game.save_data();
 					// One more than the upgrade level of sneezes.
-					globals.main_game.sneezes = (int)globals.item_data[item_enum.max_sneezes].current_level + 1;
+					globals.main_game.sneezes = globals.item_data[item_enum.max_sneezes].current_level + 1;
 					
 					globals.main_game.moon.caught = false;
 					

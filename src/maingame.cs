@@ -166,7 +166,7 @@ public class maingame : MonoBehaviour
 			pickup.Add (p);
 		}
 		
-		camera_xy_offset = (Vector2) camera.transform.position; // hack to make up for bug recentering
+		camera_xy_offset = camera.transform.position; // hack to make up for bug recentering
 		camera_closeup_z = globals.CAMERA_MIN_DEFAULT_ZOOM / 2;
 		if (Screen.height / (float)Screen.width > 1.5f) {
 			current_stars_panel.transform.localScale = new Vector3 (0.8f, 0.8f, 1);
@@ -762,8 +762,7 @@ public class maingame : MonoBehaviour
 			planet [p].pos = pos;
 			planet [p].active = true;
 			planet [p].diameter = diam;
-			float rot = Random.value * globals.PLANET_TILT_VARIANCE * 2 - globals.PLANET_TILT_VARIANCE;
-			planet [p].rot = rot;
+			planet [p].rot = Random.value * globals.PLANET_TILT_VARIANCE * 2 - globals.PLANET_TILT_VARIANCE;
 
 			add_pickups_to_planet (p);
 

@@ -324,7 +324,7 @@ public class moon_behavior : MonoBehaviour {
 	
 	public void omega_choo () {
 		sneeze_state = sneeze_enum.omega_choo;
-		globals.main_game.new_vfx((Vector2)transform.position, globals.main_game.omega_sneeze_vfx_prefab, rot);
+		globals.main_game.new_vfx(transform.position, globals.main_game.omega_sneeze_vfx_prefab, rot);
 	}
 	
 	/// <summary>

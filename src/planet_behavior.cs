@@ -88,13 +88,13 @@ public class planet_behavior : MonoBehaviour
 	
 	public Vector2 pos
 	{
-		get{return (Vector2)gameObject.transform.position;}
-		set{gameObject.transform.position = (Vector3)value;}
+		get{return gameObject.transform.position;}
+		set{gameObject.transform.position = value;}
 	}
 	
 	public Vector2 local_pos
 	{
-		get{return (Vector2)gameObject.transform.localPosition;}
+		get{return gameObject.transform.localPosition;}
 	}
 	
 	public float diameter

@@ -202,7 +202,7 @@ public class title_screen : MonoBehaviour
 	public void new_ui_impact(button_behavior b)
 	{
 		ui_impact.gameObject.transform.position = b.gameObject.transform.position;
-		ui_impact.gameObject.transform.eulerAngles = new Vector3(0f, 0f, (float)Random.Range(0, 360));
+		ui_impact.gameObject.transform.eulerAngles = new Vector3(0f, 0f, Random.Range(0, 360));
 		ui_impact.reset();
 	}
 
