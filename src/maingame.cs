@@ -2031,8 +2031,8 @@ public class maingame : MonoBehaviour
 
 	void show_crab_comic ()
 	{
-		// Hint slot 1 doubles as the "crab comic seen" flag, so the comic shows once per save.
-		if (hint_shown [1] || crab_comic_panel.active) {
+		// The crab hint doubles as the "crab comic seen" flag, so the comic shows once per save.
+		if (hint_shown [(int)hint_enum.crab] || crab_comic_panel.active) {
 			return;
 		}
 		crab_comic_panel.active = true;
